@@ -16,8 +16,16 @@ public class GameSystem : MonoBehaviour {
 	public Blocks[,] _boards;
 	Blocks _selected;
 	int _score;
+	// The prefabs that refill the board: those whose CreateType() isn't NONE.
+	List<int> _createTypes;
 
 	void Awake() {
+		_createTypes = new List<int>();
+		for (int i = 0; i < _blockPrefabs.Length; i++) {
+			if (_blockPrefabs[i].GetComponent<Blocks>().CreateType() != Blocks.CREATETYPE.NONE) {
+				_createTypes.Add(i);
+			}
+		}
 		_boards = new Blocks[_height, _width];
 		for (int y = 0; y < _height; y++) {
 			for (int x = 0; x < _width; x++) {
@@ -34,12 +42,6 @@ public class GameSystem : MonoBehaviour {
 	// Each frame the blocks above fall into empty cells and new blocks fill the top; lines that
 	// this makes are removed and scored too.
 	void Update() {
-		List<int> types = new List<int>();
-		for (int i = 0; i < _blockPrefabs.Length; i++) {
-			if (_blockPrefabs[i].GetComponent<Blocks>().CreateType() != Blocks.CREATETYPE.NONE) {
-				types.Add(i);
-			}
-		}
 		for (int x = 0; x < _width; x++) {
 			int to = 0;
 			for (int y = 0; y < _height; y++) {
@@ -50,7 +52,7 @@ public class GameSystem : MonoBehaviour {
 				}
 			}
 			for (; to < _height; to++) {
-				CreateBlock(types[Random.Range(0, types.Count)], x, to);
+				CreateBlock(_createTypes[Random.Range(0, _createTypes.Count)], x, to);
 			}
 		}
 		int longest;
