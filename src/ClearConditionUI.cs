@@ -64,11 +64,12 @@ public class ClearConditionUI : ConditionUI {
 	}
 
 	/// <summary>
-	/// Repeats the Awake setup without removing earlier labels, so each call adds new objects and
-	/// more _text entries.
+	/// Removes the earlier count labels and repeats the Awake setup.
 	/// </summary>
 	public void Restart()
 	{
+		foreach (TextMesh text in _text) Destroy (text.gameObject);
+		_text.Clear ();
 		_clearCondition
 			= (GameClearCondition)FindObjectOfType (typeof(GameClearCondition));
 		type = _clearCondition.clearType ();

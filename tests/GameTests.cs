@@ -290,6 +290,7 @@ public class GameTests
         over._text = over.GetComponent<Text>();
         over.window = new GameObject("OverWindow");
         message.RemoveBlock(0);
+        clear.Restart();
         Play("wait 0.5");
         TextMesh[] labels = clear.transform.Cast<Transform>().Select(t => t.GetComponent<TextMesh>()).Where(t => t != null).ToArray();
         Assert.Equal(new[] { "1", "1" }, labels.Select(l => l.text));
