@@ -45,7 +45,6 @@ public class ClearConditionUI : ConditionUI {
 				for(int i = 0; i < con._types.Length; i++) {
 					Sprite sprite
 						= con._types[i].GetComponent<SpriteRenderer>().sprite;
-					int count = con._count[i];
 					// Two columns 0.53 apart and rows 0.4 apart. For i=3 the text sits at (0.36,
 					// -0.2) and the sprite at (0.13, -0.2).
 					_text.Add (
@@ -99,7 +98,6 @@ public class ClearConditionUI : ConditionUI {
 				for(int i = 0; i < con._types.Length; i++) {
 					Sprite sprite
 						= con._types[i].GetComponent<SpriteRenderer>().sprite;
-					int count = con._count[i];
 					_text.Add (
 						MakeText (
 							"30",
@@ -131,7 +129,7 @@ public class ClearConditionUI : ConditionUI {
 				int target = con._targetScore;
 					// Star i grows while i < score/target*3-1. At half the target this fills star
 					// 0, and at the target it fills stars 0 and 1. Stars never shrink back.
-					for (int i = 0; i < ((float)score /(float)target)*3f-1 && i < star.Length; i++)
+					for (int i = 0; i < ((float)score /target)*3f-1 && i < star.Length; i++)
 				    {
 						star [i].transform.localScale = new Vector2(0.82f,0.9f);
 				    }
