@@ -144,7 +144,7 @@ public class GameSystem : MonoBehaviour {
 		foreach (Blocks line in lines) {
 			DestroyBlock(line);
 		}
-		((sGame)FindObjectOfType(typeof(sGame))).PlayHit();
+		FindObjectOfType<sGame>().PlayHit();
 		if (longest >= 4) {
 			LaunchMissile(block._posInBoard);
 		}

@@ -132,7 +132,7 @@ public class sGame : ConditionUI {
 
 	public void PlayHit ()
 	{
-		GameObject g = (GameObject)Instantiate (_hit);
+		Instantiate (_hit);
 	}
 
 	/// <summary>
