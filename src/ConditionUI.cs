@@ -56,13 +56,13 @@ public class ConditionUI : MonoBehaviour {
 	}
 
 	public GameObject MakeSprite(Sprite sprite, Vector2 pos) {
-		GameObject num = new GameObject ();
-		num.transform.parent = transform;
-		num.transform.localPosition = pos;
-		num.transform.localScale = new Vector3 (0.3f, 0.4f, 1);
+		GameObject gobj = new GameObject ();
+		gobj.transform.parent = transform;
+		gobj.transform.localPosition = pos;
+		gobj.transform.localScale = new Vector3 (0.3f, 0.4f, 1);
 		SpriteRenderer spriteRenderer
-				= num.AddComponent<SpriteRenderer> ();
+				= gobj.AddComponent<SpriteRenderer> ();
 			spriteRenderer.sprite = sprite;
-		return num;
+		return gobj;
 	}
 }
